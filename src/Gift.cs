@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public static class Gift
+{
+    private const int GAMES_COUNT = 30;
+
+    private const int STEP_GIFT = 5;
+
+    private const int MIN_GIFT = 10;
+
+    private const int MAX_GIFT = 30;
+
+    public static int GiftValue = Saving.GetValue("GiftValue");
+
+    private static int _games = Saving.GetValue("GiftGames");
+
+    private static int _gameovers = Saving.GetValue("GiftGameovers");
+
+    private static int _givenGifts = Saving.GetValue("GivenGifts");
+
+    public static void OnStartGameplay()
+    {
+        Gift._games++;
+        Saving.SetValue("GiftGames", Gift._games);
+    }
+
+    public static void OnGameOver()
+    {
+        if (Gift.GiftValue > 0)
+        {
+            if (Gift._gameovers > 0)
+            {
+                Gift.ConsumeGift(false);
+            }
+            else
+            {
+                Gift._gameovers++;
+                Saving.SetValue("GiftGameovers", Gift._gameovers);
+            }
+        }
+        if (Gift._games >= 30)
+        {
+            Gift.GiftValue = Gift.GiveGift();
+            Saving.SetValue("GiftValue", Gift.GiftValue);
+        }
+    }
+
+    private static int GiveGift()
+    {
+        int result = Mathf.Clamp(30 - 5 * Gift._givenGifts, MIN_GIFT, 30);
+        Gift._games = 0;
+        Gift._givenGifts++;
+        Saving.SetValue("GiftGames", Gift._games);
+        Saving.SetValue("GivenGifts", Gift._givenGifts);
+        return result;
+    }
+
+    public static void ConsumeGift(bool byUser)
+    {
+        if (byUser)
+        {
+            MonoSingleton<GUIController>.Instance.IncreaseValue(GUIController.EGUI.Mushroom, Gift.GiftValue);
+        }
+        Gift._gameovers = 0;
+        Gift.GiftValue = 0;
+        MonoSingleton<GUIController>.Instance.OnConsumeGift(byUser, Saving.GetValue("GiftValue"));
+        Saving.SetValue("GiftGameovers", Gift._gameovers);
+        Saving.SetValue("GiftValue", Gift.GiftValue);
+    }
+}

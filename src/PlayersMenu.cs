@@ -1,0 +1,468 @@
+using System;
+using UnityEngine;
+
+public class PlayersMenu : Window
+{
+    [Serializable]
+    private struct AnimSettings
+    {
+        public float totalTime;
+        public iTween.EaseType easeType;
+        public float scaleFrom;
+    }
+
+    public bool pagesInMove;
+    [SerializeField]
+    private Transform _buttonsRoot;
+    [SerializeField]
+    private PlayerButton _sourceButton;
+    [Header("Социальные кнопки")]
+    [SerializeField]
+    private FacebookPlayerButton _facebookButton;
+    [SerializeField, Tooltip("Номера кнопок (в пределах общего количества кнопок)")]
+    private int[] _facebookNumber;
+    [SerializeField, Tooltip("Ссылки по которым будет переход после нажатия на определённую кнопку")]
+    private string[] _facebookURL;
+    [Tooltip("Иконки"), SerializeField]
+    private Sprite[] _facebookIcon;
+    [Header("Страницы с выбором персонажа")]
+    [SerializeField, Tooltip("Номер стартовой страницы")]
+    private int _defaultOpen;
+    [Tooltip("Количество страниц"), SerializeField]
+    private int _pagesCount;
+    [Tooltip("Количество колонок на одной странице"), SerializeField]
+    private int _columnsCount;
+    [Tooltip("Количество строк на одной странице"), SerializeField]
+    private int _rowsCount;
+    [SerializeField, Space(10f)]
+    private Vector2 _buttonsRootPos;
+    [SerializeField]
+    private Vector2 _gap;
+    [SerializeField]
+    private int[] _prices;
+    [SerializeField]
+    private PlayersMenu.AnimSettings _animSettings;
+    [SerializeField]
+    private PlayersMenu.AnimSettings _animPageSettings;
+    [SerializeField]
+    private Transform _currentPageMarker;
+    [SerializeField]
+    private Transform _pageMarker;
+    [SerializeField]
+    private float _pageMarkerSize;
+    [SerializeField]
+    private GameObject _arrowScrolling;
+    private PlayerButton[] _playersButtons;
+    private static float _scaleTo;
+    private static int _valueToCounter;
+    private int _startPage;
+    private int _currentPage;
+    private Vector3 _rootButtonsPosition;
+    private float _startMarkerPagePosition;
+    private Transform[] _pageMarkers;
+
+    public int OpenPlayers
+    {
+        get
+        {
+            return Saving.GetValue("OpenPlayers", this._defaultOpen);
+        }
+        private set
+        {
+            Saving.SetValue("OpenPlayers", value);
+        }
+    }
+
+    public int CurrentPrice
+    {
+        get
+        {
+            return this._prices[this.OpenPlayers % this._prices.Length];
+        }
+    }
+
+    public Sprite CurrentSprite
+    {
+        get
+        {
+            return MonoSingleton<PlayerSprites>.Instance.MainSprites(this.OpenPlayers, false);
+        }
+    }
+
+    public int PlayersCount
+    {
+        get
+        {
+            return this._columnsCount * this._rowsCount * this._pagesCount;
+        }
+    }
+
+    public static bool IsUnlockCase
+    {
+        get
+        {
+            return Saving.GetValue("SkinUnlockCase") != 0;
+        }
+        set
+        {
+            Saving.SetValue("SkinUnlockCase", (!value) ? 0 : 1);
+        }
+    }
+
+    public bool AllOpen
+    {
+        get
+        {
+            return this.OpenPlayers == this.PlayersCount;
+        }
+    }
+
+    public int PageCount
+    {
+        get
+        {
+            return this._pagesCount;
+        }
+    }
+
+    public static float FacebookScaleMultiplier { get; private set; }
+
+    private void Awake()
+    {
+        PlayersMenu._scaleTo = this._sourceButton.CachedTransform.localScale.x;
+        PlayersMenu.FacebookScaleMultiplier = this._facebookButton.CachedTransform.localScale.x / this._sourceButton.CachedTransform.localScale.x;
+        this._playersButtons = this.CreateButtons(this._sourceButton);
+        this._buttonsRoot.localPosition = new Vector3(0f, 0.5f, 0f);
+        UnityEngine.Object.Destroy(this._sourceButton.gameObject);
+        UnityEngine.Object.Destroy(this._facebookButton.gameObject);
+        if (this._pagesCount > 1)
+        {
+            this.GeneratePageMrkers();
+        }
+        else
+        {
+            UnityEngine.Object.Destroy(this._currentPageMarker.gameObject);
+        }
+        UnityEngine.Object.Destroy(this._pageMarker.gameObject);
+        int[] facebookNumber = this._facebookNumber;
+        for (int i = 0; i < facebookNumber.Length; i++)
+        {
+            int num = facebookNumber[i];
+            if (this.OpenPlayers == num)
+            {
+                this.OpenPlayers++;
+            }
+        }
+        for (int j = 0; j < this.OpenPlayers; j++)
+        {
+            this.UnlockPlayer(false, j);
+        }
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+        int value = Saving.GetValue("CurrentPlayer");
+        MonoSingleton<Player>.Instance.SetSprite(MonoSingleton<PlayerSprites>.Instance.MainSprites(value, false), value, false);
+    }
+
+    private void GeneratePageMrkers()
+    {
+        this._pageMarkers = new Transform[this._pagesCount];
+        this._startMarkerPagePosition = -((float)this._pagesCount * this._pageMarkerSize / 2f - this._pageMarkerSize * 0.5f);
+        this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition, -6.5f, -1.5f);
+        for (int i = 0; i < this._pagesCount; i++)
+        {
+            Transform transform = UnityEngine.Object.Instantiate<Transform>(this._pageMarker);
+            transform.parent = base.transform;
+            transform.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * (float)i, -6.5f, -1f);
+            transform.gameObject.SetActive(false);
+            this._pageMarkers[i] = transform;
+        }
+    }
+
+    private PlayerButton[] CreateButtons(PlayerButton source)
+    {
+        PlayerButton[] array = new PlayerButton[this._columnsCount * this._rowsCount * this._pagesCount];
+        Vector2 vector = source.GetComponent<SpriteRenderer>().bounds.size;
+        Vector2 vector2 = new Vector2(vector.x * (float)this._columnsCount + this._gap.x * (float)(this._columnsCount - 1), vector.y * (float)this._rowsCount + this._gap.y * (float)(this._rowsCount - 1));
+        Vector2 worldSize = MonoSingleton<MainCamera>.Instance.WorldSize;
+        for (int i = 0; i < this._pagesCount; i++)
+        {
+            for (int j = 0; j < this._columnsCount; j++)
+            {
+                for (int k = 0; k < this._rowsCount; k++)
+                {
+                    Vector2 vector3 = new Vector2(worldSize.x * (float)i + (vector.x + this._gap.x) * (float)j, -(vector.y + this._gap.y) * (float)k);
+                    vector3 = new Vector2(vector3.x - vector2.x / 2f + vector.x / 2f, vector3.y + vector2.y / 2f - vector.y / 2f);
+                    int num = k * this._columnsCount + j + i * (this._columnsCount * this._rowsCount);
+                    PlayerButton playerButton = null;
+                    bool flag = false;
+                    for (int l = 0; l < this._facebookNumber.Length; l++)
+                    {
+                        if (num == this._facebookNumber[l])
+                        {
+                            this._facebookButton.openURL = this._facebookURL[l];
+                            this._facebookButton.transform.GetChild(0).GetComponent<SpriteFlicker>().SetSprite(1, this._facebookIcon[l]);
+                            playerButton = this.AddButton(this._facebookButton, vector3);
+                            playerButton.Number = num;
+                            playerButton.ProcessUnlock();
+                            flag = true;
+                            break;
+                        }
+                    }
+                    if (!flag)
+                    {
+                        playerButton = this.AddButton(source, vector3);
+                        playerButton.Number = num;
+                    }
+                    array[playerButton.Number] = playerButton;
+                }
+            }
+        }
+        return array;
+    }
+
+    private PlayerButton AddButton(PlayerButton source, Vector2 pos)
+    {
+        PlayerButton playerButton = UnityEngine.Object.Instantiate<PlayerButton>(source);
+        playerButton.CachedTransform.position = new Vector3(pos.x, pos.y, -1f);
+        playerButton.CachedTransform.parent = this._buttonsRoot;
+        return playerButton;
+    }
+
+    public void UnlockPlayer(bool byUser, int index)
+    {
+        bool isFacebook = false;
+        int[] facebookNumber = this._facebookNumber;
+        for (int i = 0; i < facebookNumber.Length; i++)
+        {
+            int num = facebookNumber[i];
+            if (index == num)
+            {
+                isFacebook = true;
+                break;
+            }
+        }
+        if (!isFacebook)
+        {
+            PlayerButton playerButton = this._playersButtons[index];
+            if (!playerButton.Unlocked)
+            {
+                playerButton.Unlocked = true;
+                playerButton.CachedRenderer.sprite = MonoSingleton<PlayerSprites>.Instance.MainSprites(index, false);
+                MonoSingleton<GUIController>.Instance.Main.Players.IncreaseValue();
+            }
+        }
+        if (!byUser)
+        {
+            return;
+        }
+        MonoSingleton<Player>.Instance.SetSprite(MonoSingleton<PlayerSprites>.Instance.MainSprites(index, false), index, true);
+        PlayersMenu.IsUnlockCase = false;
+        this.OpenPlayers++;
+        int[] facebookNumber2 = this._facebookNumber;
+        for (int j = 0; j < facebookNumber2.Length; j++)
+        {
+            int num2 = facebookNumber2[j];
+            if (this.OpenPlayers == num2)
+            {
+                this.OpenPlayers++;
+                return;
+            }
+        }
+    }
+
+    protected override void SetVisible(bool state)
+    {
+        base.SetVisible(state);
+        if (this._pagesCount > 1)
+        {
+            Transform[] pageMarkers = this._pageMarkers;
+            for (int i = 0; i < pageMarkers.Length; i++)
+            {
+                Transform transform = pageMarkers[i];
+                transform.gameObject.SetActive(state);
+            }
+            this._currentPageMarker.gameObject.SetActive(state);
+        }
+        this._buttonsRoot.gameObject.SetActive(state);
+        if (!state)
+        {
+            return;
+        }
+        if (this._pagesCount > 1)
+        {
+            this._startPage = Player.Number / (this._columnsCount * this._rowsCount);
+            this._buttonsRoot.localPosition = new Vector3(-11.5f * (float)this._startPage, 1.3f, 0f);
+            this._currentPage = this._startPage;
+            this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * (float)this._startPage, -6.5f, -1.5f);
+        }
+        PlayerButton[] playersButtons = this._playersButtons;
+        for (int j = 0; j < playersButtons.Length; j++)
+        {
+            PlayerButton playerButton = playersButtons[j];
+            playerButton.CachedTransform.localScale = Vector2.zero;
+        }
+        this.ValueTo();
+    }
+
+    protected override void CloseWindow()
+    {
+        base.CloseWindow();
+        this._startPage = this._currentPage;
+    }
+
+    private void ValueTo()
+    {
+        iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
+        {
+            "from",
+            this._animSettings.scaleFrom,
+            "to",
+            PlayersMenu._scaleTo,
+            "time",
+            this._animSettings.totalTime / (float)this._rowsCount,
+            "onupdate",
+            "OnValueTo",
+            "onupdatetarget",
+            base.gameObject,
+            "oncomplete",
+            "OnOpen",
+            "oncompletetarget",
+            base.gameObject,
+            "easetype",
+            this._animSettings.easeType,
+            "looptype",
+            iTween.LoopType.loop
+        }));
+    }
+
+    private void OnValueTo(float value)
+    {
+        for (int i = 0; i < this._pagesCount; i++)
+        {
+            for (int j = 0; j < this._columnsCount; j++)
+            {
+                int num = i * this._columnsCount * this._rowsCount + j + this._columnsCount * PlayersMenu._valueToCounter;
+                this._playersButtons[num].CachedTransform.localScale = Vector2.one * value;
+                int[] facebookNumber = this._facebookNumber;
+                for (int k = 0; k < facebookNumber.Length; k++)
+                {
+                    int num2 = facebookNumber[k];
+                    if (num == num2 && !this._playersButtons[num].Unlocked)
+                    {
+                        this._playersButtons[num].CachedTransform.localScale *= PlayersMenu.FacebookScaleMultiplier;
+                        break;
+                    }
+                }
+            }
+        }
+    }
+
+    private void OnOpen()
+    {
+        PlayersMenu._valueToCounter++;
+        if (PlayersMenu._valueToCounter == this._rowsCount)
+        {
+            iTween.Stop(base.gameObject);
+            PlayersMenu._valueToCounter = 0;
+        }
+    }
+
+    public void SwitchPage(int direction)
+    {
+        this.pagesInMove = true;
+        int currentPage = this._currentPage;
+        this._currentPage += direction;
+        if (this._currentPage < 0)
+        {
+            this._currentPage = 0;
+            return;
+        }
+        if (this._currentPage >= this._pagesCount)
+        {
+            this._currentPage = this._pagesCount - 1;
+            return;
+        }
+        this.SwitchPageMarker((float)currentPage, (float)this._currentPage);
+        iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
+        {
+            "from",
+            (float)currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
+            "to",
+            (float)this._currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
+            "time",
+            this._animPageSettings.totalTime,
+            "onupdate",
+            "MovePage",
+            "onupdatetarget",
+            base.gameObject,
+            "oncomplete",
+            "EndMovePage",
+            "oncompletetarget",
+            base.gameObject,
+            "easetype",
+            this._animPageSettings.easeType,
+            "looptype",
+            iTween.LoopType.none
+        }));
+    }
+
+    private void MovePage(float value)
+    {
+        this._rootButtonsPosition = this._buttonsRoot.localPosition;
+        this._rootButtonsPosition.x = -value;
+        this._buttonsRoot.localPosition = this._rootButtonsPosition;
+    }
+
+    private void EndMovePage()
+    {
+        this.pagesInMove = false;
+    }
+
+    private void SwitchPageMarker(float from, float to)
+    {
+        iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
+        {
+            "from",
+            this._startMarkerPagePosition + from * this._pageMarkerSize,
+            "to",
+            this._startMarkerPagePosition + to * this._pageMarkerSize,
+            "time",
+            this._animPageSettings.totalTime,
+            "onupdate",
+            "MovePageMarker",
+            "onupdatetarget",
+            base.gameObject,
+            "oncomplete",
+            "EndMovePageMarker",
+            "oncompletetarget",
+            base.gameObject,
+            "easetype",
+            this._animPageSettings.easeType,
+            "looptype",
+            iTween.LoopType.none
+        }));
+    }
+
+    private void MovePageMarker(float value)
+    {
+        this._rootButtonsPosition = this._currentPageMarker.localPosition;
+        this._rootButtonsPosition.x = value;
+        this._currentPageMarker.localPosition = this._rootButtonsPosition;
+    }
+
+    private void EndMovePageMarker()
+    {
+    }
+
+    private void UpdateNewPlayers()
+    {
+        if (Saving.GetValue("TotalPlayers") != this.PlayersCount)
+        {
+            Saving.SetValue("TotalPlayers", this.PlayersCount);
+            Saving.SetValue("NewPlayers", 1);
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using UnityEngine;
+
+namespace Telbetor.Internal
+{
+    internal static class AndroidJavaHelper
+    {
+        public static AndroidJavaObject GetStaticField(string className, string methodName)
+        {
+            return CatchExceptions(() =>
+            {
+                using (var jc = new AndroidJavaClass(className))
+                {
+                    var androidObject = jc.GetStatic<AndroidJavaObject>(methodName);
+                    return androidObject;
+                }
+            });
+        }
+
+        public static AndroidJavaObject ConstructObject(string className, params object[] args)
+        {
+            return CatchExceptions(() =>
+            {
+                var androidObject = new AndroidJavaObject(className, args);
+                return androidObject;
+            });
+        }
+
+        public static TReturn CallMethod<TReturn>(this AndroidJavaObject obj, string methodName, params object[] args)
+        {
+            return CatchExceptions(() =>
+            {
+                var result = obj.Call<TReturn>(methodName, args);
+                return result;
+            });
+        }
+
+        public static void CallMethod(this AndroidJavaObject obj, string methodName, params object[] args)
+        {
+            CatchExceptions(() =>
+            {
+                obj.Call(methodName, args);
+            });
+        }
+
+        static void CatchExceptions(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
+        }
+
+        static TReturn CatchExceptions<TReturn>(Func<TReturn> action)
+        {
+            try
+            {
+                return action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
+            return default(TReturn);
+        }
+    }
+}
