@@ -249,7 +249,7 @@ public class GUIController : MonoSingleton<GUIController>
     /// <summary>
     /// Увеличить определённый счётчик
     /// </summary>
-    public void IncreaseValue(EGUI type, int count)
+    public void IncreaseValue(EGUI type, int count = 1)
     {
         switch (type)
         {
