@@ -372,7 +372,6 @@ public class PlayersMenu : Window
 
     public void SwitchPage(int direction)
     {
-        this.pagesInMove = true;
         int currentPage = this._currentPage;
         this._currentPage += direction;
         if (this._currentPage < 0)
@@ -385,6 +384,7 @@ public class PlayersMenu : Window
             this._currentPage = this._pagesCount - 1;
             return;
         }
+        this.pagesInMove = true;
         this.SwitchPageMarker((float)currentPage, (float)this._currentPage);
         iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
         {
