@@ -79,9 +79,9 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
+            Engine.Register(this);
             transform = new Transform();
             Attach(transform);
-            Engine.Register(this);
         }
 
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);

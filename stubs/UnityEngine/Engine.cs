@@ -236,7 +236,7 @@ namespace UnityEngine
             return true;
         }
 
-        static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized &&
+        static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) &&
             (f.DeclaringType.Assembly == typeof(Engine).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
         static IEnumerable<FieldInfo> Fields(Type type)

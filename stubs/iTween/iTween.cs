@@ -14,7 +14,7 @@ public class iTween : MonoBehaviour
     Kind _kind;
     Hashtable _args;
     bool _by, _running, _forward = true;
-    Vector3 _from, _to;
+    Vector3 _from, _to, _applied;
     float _fromValue, _toValue, _elapsed, _time;
 
     public static Hashtable Hash(params object[] args)
@@ -72,27 +72,20 @@ public class iTween : MonoBehaviour
         }
     }
 
-    /// <summary>Takes the start values when the tween first runs.</summary>
+    /// <summary>Takes the start values when the tween first runs; MoveBy works in offsets from where the object is.</summary>
     void Start()
     {
         _running = true;
-        _from = Current;
+        _from = _by ? Vector3.zero : Current;
         _to = _args.ContainsKey("scale") ? (Vector3)_args["scale"] : _from;
-        if (_args.ContainsKey("x")) _to.x = Axis("x");
-        if (_args.ContainsKey("y")) _to.y = Axis("y");
-        if (_args.ContainsKey("z")) _to.z = Axis("z");
+        if (_args.ContainsKey("x")) _to.x = System.Convert.ToSingle(_args["x"]);
+        if (_args.ContainsKey("y")) _to.y = System.Convert.ToSingle(_args["y"]);
+        if (_args.ContainsKey("z")) _to.z = System.Convert.ToSingle(_args["z"]);
         if (_kind == Kind.Value)
         {
             _fromValue = System.Convert.ToSingle(_args["from"]);
             _toValue = System.Convert.ToSingle(_args["to"]);
         }
-    }
-
-    float Axis(string key)
-    {
-        float value = System.Convert.ToSingle(_args[key]);
-        float start = key == "x" ? _from.x : key == "y" ? _from.y : _from.z;
-        return _by ? start + value : value;
     }
 
     void Update()
@@ -120,11 +113,18 @@ public class iTween : MonoBehaviour
             return;
         }
         Vector3 now = Current, value = Vector3.Lerp(_from, _to, t);
-        if (_kind == Kind.Rotate)
+        if (_by)
+        {
+            // Moves by the change of the offset, so a position set meanwhile is kept.
+            Vector3 offset = value;
+            value = now + offset - _applied;
+            _applied = offset;
+        }
+        else if (_kind == Kind.Rotate)
         {
             value = new Vector3(Mathf.LerpAngle(_from.x, _to.x, t), Mathf.LerpAngle(_from.y, _to.y, t), Mathf.LerpAngle(_from.z, _to.z, t));
         }
-        if (_kind != Kind.Scale)
+        if (_kind != Kind.Scale && !_by)
         {
             // Only the axes that the tween names change.
             if (!_args.ContainsKey("x")) value.x = now.x;
