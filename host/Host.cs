@@ -10,6 +10,7 @@ public static class Host
 {
     public const string Commands = "tap NAME | swipe left|right | key A|S | wait SECONDS | pause | resume | show | quit";
 
+    /// <summary>Loads the scene and runs its first frame, where the scripts start.</summary>
     public static void Load()
     {
         Engine.Load(Scene.Build);
@@ -18,6 +19,7 @@ public static class Host
         {
             button.name = "Skin" + button.Number;
         }
+        Engine.Frame();
     }
 
     /// <summary>Runs one command; false when the game should quit.</summary>
