@@ -48,22 +48,16 @@ public class ServiceTests
     [Fact]
     public void The_fifth_game_over_shows_an_interstitial_with_the_music_down() => Fresh.Run(() =>
     {
-        var game = new Game(saved: "AdsInterstitialsGames=4");
+        var game = new Game(saved: "AdsInterstitialsGames=3");
+        game.PlayAndFall();
+        game.Wait(1);
+        Assert.DoesNotContain("interstitial", game.Log.ToString());
         game.PlayAndFall();
         Assert.EndsWith("Ads: interstitial shown\n", game.Log.ToString());
         Assert.Equal((0f, 0), (Music.volume, PlayerPrefs.GetInt("AdsInterstitialsGames")));
         game.Wait(2);
         Assert.EndsWith("Ads: interstitial closed\n", game.Log.ToString());
         Assert.Equal(0.6f, Music.volume);
-    });
-
-    [Theory]
-    [InlineData(4, false)]
-    [InlineData(5, true)]
-    public void Interstitials_come_every_fifth_game(int games, bool due) => Fresh.Run(() =>
-    {
-        new Game(saved: "AdsInterstitialsGames=" + games);
-        Assert.Equal(due, AdsController.InterstitialCase);
     });
 
     [Fact]

@@ -20,7 +20,7 @@ namespace UnityEngine
         static bool _prefabMode;
         static List<GameObject> _built = new List<GameObject>();
         static List<(float at, Action action)> _scheduled = new List<(float, Action)>();
-        static float _fixedTime;
+        static long _frames, _fixedSteps;
         static Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal class Invocation
@@ -72,7 +72,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             _scheduled.Clear();
-            Time.time = _fixedTime = 0;
+            Time.time = _frames = _fixedSteps = 0;
         }
 
         /// <summary>Runs an action after a delay on game time (the service stand-ins use it).</summary>
@@ -103,12 +103,13 @@ namespace UnityEngine
         /// <summary>One frame of 1/60 s: fixed steps with physics, Start, Update, invokes, coroutines, OnGUI, then destroys.</summary>
         public static void Frame()
         {
-            float now = Time.time + FrameTime;
+            // Counted in whole frames and steps, so game time does not drift.
+            double frameEnd = ++_frames / 60.0;
+            float now = (float)frameEnd;
             RunStarts();
-            while (_fixedTime + FixedStep <= now + 1e-5f)
+            while ((_fixedSteps + 1) * (double)FixedStep <= frameEnd + 1e-9)
             {
-                _fixedTime += FixedStep;
-                Time.time = _fixedTime;
+                Time.time = (float)(++_fixedSteps * (double)FixedStep);
                 Time.deltaTime = FixedStep;
                 foreach (MonoBehaviour b in Live().Where(b => b.started)) Call(b, "FixedUpdate", null);
                 Physics2D.Simulate(FixedStep);
@@ -117,7 +118,7 @@ namespace UnityEngine
             Time.deltaTime = FrameTime;
             RunStarts();
             foreach (MonoBehaviour b in Live().Where(b => b.started)) Call(b, "Update", null);
-            foreach (Invocation i in invokes.Where(i => i.at <= now + 1e-5f).ToList())
+            foreach (Invocation i in invokes.Where(i => i.at <= now + 1e-4f).ToList())
             {
                 if (!invokes.Contains(i)) continue;
                 if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
@@ -125,10 +126,10 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToList())
             {
-                if (!c.done && c.resumeAt <= now + 1e-5f) Step(c);
+                if (!c.done && c.resumeAt <= now + 1e-4f) Step(c);
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (var s in _scheduled.Where(s => s.at <= now + 1e-5f).ToList())
+            foreach (var s in _scheduled.Where(s => s.at <= now + 1e-4f).ToList())
             {
                 _scheduled.Remove(s);
                 s.action();
