@@ -110,10 +110,14 @@ public static class Host
         Engine.Frame();
     }
 
-    /// <summary>The states, each shown text, the buttons on the screen and the last GUI label.</summary>
+    /// <summary>The states, where the player and the rings on the screen are, each shown text, the buttons on the screen and the last GUI label.</summary>
     public static string Show()
     {
         var text = new StringBuilder($"game: {GameController.State}, menu: {GUIController.State}\n");
+        Player player = MonoSingleton<Player>.Instance;
+        if (player.gameObject.activeInHierarchy) text.Append($"player: {(Vector2)player.CachedTransform.position}\n");
+        var rings = PoolCollection.GetPool(LevelGenerator.EElementType.Ring).Elements.Select(r => r.CachedTransform.position).Where(p => p.x < 9).OrderBy(p => p.x);
+        text.Append("rings: " + string.Join(" ", rings.Select(p => (Vector2)p)) + "\n");
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
         {
             TextMesh mesh = o.GetComponent<TextMesh>();
