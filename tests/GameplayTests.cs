@@ -28,15 +28,10 @@ public class GameplayTests
     public void A_press_goes_to_the_topmost_button_which_acts_after_its_blink() => Fresh.Run(() =>
     {
         var game = new Game();
-        game.Tap("Play");
-        Assert.False(Host.Find("Play").GetComponent<SpriteRenderer>().enabled);
-        Assert.True(Game.Sound(SoundController.ESound.BasicButton).isPlaying);
-        Assert.Equal((State.Menu, GUIController.EState.Main), (GameController.State, GUIController.State));
-        game.Wait(0.05f);
-        Assert.Equal(GUIController.EState.Tutorial, GUIController.State);
-
-        game = new Game();
         game.Tap("Players");
+        Assert.False(Host.Find("Players").GetComponent<SpriteRenderer>().enabled);
+        Assert.True(Game.Sound(SoundController.ESound.BasicButton).isPlaying);
+        Assert.Equal(GUIController.EState.Main, GUIController.State);
         game.Wait(1);
         Host.Key(KeyCode.S);
         game.Tap("Close");
@@ -44,8 +39,13 @@ public class GameplayTests
         Assert.Equal(GUIController.EState.Players, GUIController.State);
         game.Wait(0.5f);
         game.Tap("Close");
-        game.Wait(0.2f);
+        game.Wait(0.5f);
         Assert.Equal(GUIController.EState.Main, GUIController.State);
+        game.Tap("Play");
+        game.Wait(1);
+        game.Tap("Music");
+        game.Wait(0.1f);
+        Assert.Equal((State.Menu, GUIController.EState.Tutorial, 1), (GameController.State, GUIController.State, PlayerPrefs.GetInt("MuteMusic")));
     });
 
     [Fact]
