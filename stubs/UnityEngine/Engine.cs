@@ -178,8 +178,11 @@ namespace UnityEngine
         {
             c.destroyed = true;
             components.Remove(c);
-            coroutines.ForEach(r => { if (r.owner == (object)c) r.done = true; });
-            invokes.RemoveAll(i => i.owner == (object)c);
+            if (c is MonoBehaviour b)
+            {
+                b.StopAllCoroutines();
+                b.CancelInvoke();
+            }
         }
 
         /// <summary>Awake the first time the object is active, then OnEnable when enabled.</summary>
@@ -200,10 +203,10 @@ namespace UnityEngine
             foreach (Component c in go.components.ToList())
             {
                 if (active) Activate(c);
-                else if (c is MonoBehaviour b && b.awoken && b.enabled)
+                else if (c is MonoBehaviour b)
                 {
-                    Call(b, "OnDisable", null);
-                    coroutines.ForEach(r => { if (r.owner == (object)b) r.done = true; });
+                    if (b.awoken && b.enabled) Call(b, "OnDisable", null);
+                    b.StopAllCoroutines();
                 }
             }
             foreach (Transform child in go.transform.children.ToList())
