@@ -73,7 +73,6 @@ namespace UnityEngine
     /// <summary>Orthographic, looking along z from its transform's position.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public float nearClipPlane = 0.3f;
 
