@@ -115,7 +115,6 @@ public class Game
             Vector2? aimed = ring == null ? null : aim?.Invoke();
             bool tap = ring != null && GameController.State == GameController.EState.Gameplay &&
                 Decide(body, aimed?.x < ring.CachedTransform.position.x ? aimed.Value : ring.CachedTransform.position, upward);
-            if (Trace != null && ring != null) Trace.AppendLine($"t={Time.time:0.00} p={body.position} v={body.velocity} ring={ring.CachedTransform.position} {GameController.State} score={Score} {(tap ? "TAP" : "")}");
             if (tap)
             {
                 Tap("Background");
@@ -124,8 +123,6 @@ public class Game
         }
         return done();
     }
-
-    public static System.Text.StringBuilder Trace;
 
     static bool Decide(Rigidbody2D body, Vector2 target, bool upward)
     {
