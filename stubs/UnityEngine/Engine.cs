@@ -118,7 +118,7 @@ namespace UnityEngine
             Time.deltaTime = FrameTime;
             RunStarts();
             foreach (MonoBehaviour b in Live().Where(b => b.started)) Call(b, "Update", null);
-            foreach (Invocation i in invokes.Where(i => i.at <= now + 1e-4f).ToList())
+            foreach (Invocation i in invokes.Where(i => Due(i.at)).ToList())
             {
                 if (!invokes.Contains(i)) continue;
                 if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
@@ -126,10 +126,10 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToList())
             {
-                if (!c.done && c.resumeAt <= now + 1e-4f) Step(c);
+                if (!c.done && Due(c.resumeAt)) Step(c);
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (var s in _scheduled.Where(s => s.at <= now + 1e-4f).ToList())
+            foreach (var s in _scheduled.Where(s => Due(s.at)).ToList())
             {
                 _scheduled.Remove(s);
                 s.action();
@@ -139,6 +139,8 @@ namespace UnityEngine
             destroyQueue.Clear();
             Input.EndFrame();
         }
+
+        static bool Due(float at) => at <= Time.time + 1e-4f;
 
         internal static void Step(Coroutine c)
         {
