@@ -88,6 +88,7 @@ public class Game
         }
     }
 
+    public static AudioSource Music => Field<AudioSource>(MonoSingleton<SoundController>.Instance, "_musicSource");
     public static AudioSource Sound(SoundController.ESound sound) => Field<AudioSource[]>(MonoSingleton<SoundController>.Instance, "_audioSources")[(int)sound];
 
     public static T Child<T>(Component parent, string name) => parent.transform.Cast<Transform>().First(t => t.name == name).GetComponent<T>();

@@ -184,7 +184,7 @@ public class MenuTests
         game.Wait(0.2f);
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("MuteSFX"), PlayerPrefs.GetInt("MuteMusic")));
         Assert.Equal("SoundOff", Host.Find("Sound").GetComponent<SpriteRenderer>().sprite.name);
-        AudioSource music = Game.Field<AudioSource>(MonoSingleton<SoundController>.Instance, "_musicSource");
+        AudioSource music = Game.Music;
         Assert.Equal(0, music.volume);
         game.Tap("Music");
         game.Wait(0.2f);

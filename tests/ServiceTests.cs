@@ -7,8 +7,6 @@ using State = GameController.EState;
 
 public class ServiceTests
 {
-    static AudioSource Music => Game.Field<AudioSource>(MonoSingleton<SoundController>.Instance, "_musicSource");
-
     [Fact]
     public void No_ads_is_offered_the_store_answers_unpaid_and_a_purchase_hides_the_offer_and_the_banner() => Fresh.Run(() =>
     {
@@ -54,10 +52,10 @@ public class ServiceTests
         Assert.DoesNotContain("interstitial", game.Log.ToString());
         game.PlayAndFall();
         Assert.EndsWith("Ads: interstitial shown\n", game.Log.ToString());
-        Assert.Equal((0f, 0), (Music.volume, PlayerPrefs.GetInt("AdsInterstitialsGames")));
+        Assert.Equal((0f, 0), (Game.Music.volume, PlayerPrefs.GetInt("AdsInterstitialsGames")));
         game.Wait(2);
         Assert.EndsWith("Ads: interstitial closed\n", game.Log.ToString());
-        Assert.Equal(0.6f, Music.volume);
+        Assert.Equal(0.6f, Game.Music.volume);
     });
 
     [Fact]
