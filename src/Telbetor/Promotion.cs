@@ -10,7 +10,9 @@ namespace Telbetor
         public Promotion()
         {
             // Android & Stub
+#if UNITY_ANDROID && !UNITY_EDITOR
             _concretePromotion = new PromotionAndroid(this);
+#endif
 
             if (_concretePromotion == null)
             {
