@@ -24,7 +24,7 @@ public class MenuRecord : MonoBehaviour
     public void SetValue(int value, bool record)
     {
         this.Localize();
-        this._textMesh.text = string.Format(this._recordFormat, value);
+        this._textMesh.text = string.Format((!record) ? this._simpleFormat : this._recordFormat, value);
         if (record && !base.IsInvoking())
         {
             base.InvokeRepeating("Blink", 0f, this._blinkRate);
