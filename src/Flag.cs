@@ -75,6 +75,7 @@ public class Flag : MonoBehaviour
         if (gameObject.activeSelf)
         {
             iTween.Stop(gameObject);
+            _isShowed = true;
             Tween(_initialPositionX);
         }
     }
