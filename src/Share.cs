@@ -31,6 +31,7 @@ public static class Share
 		// Apply uploads the copied pixels before the texture is handed to the share intent.
 		texture.Apply();
 		AndroidSocialGate.StartShareIntent(MAIL_SUBJECT, string.Format(_format, MonoSingleton<GUIController>.Instance.Score) , texture, "");
+		Object.Destroy(texture);
 
     }
 }
