@@ -304,6 +304,8 @@ public class PlayersMenu : Window
             PlayerButton playerButton = playersButtons[j];
             playerButton.CachedTransform.localScale = Vector2.zero;
         }
+        iTween.Stop(base.gameObject);
+        PlayersMenu._valueToCounter = 0;
         this.ValueTo();
     }
 
