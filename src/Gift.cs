@@ -38,7 +38,7 @@ public static class Gift
                 Saving.SetValue("GiftGameovers", Gift._gameovers);
             }
         }
-        if (Gift._games >= 30)
+        if (Gift._games >= GAMES_COUNT)
         {
             Gift.GiftValue = Gift.GiveGift();
             Saving.SetValue("GiftValue", Gift.GiftValue);
@@ -47,7 +47,7 @@ public static class Gift
 
     private static int GiveGift()
     {
-        int result = Mathf.Clamp(30 - 5 * Gift._givenGifts, MIN_GIFT, 30);
+        int result = Mathf.Clamp(MAX_GIFT - STEP_GIFT * Gift._givenGifts, MIN_GIFT, MAX_GIFT);
         Gift._games = 0;
         Gift._givenGifts++;
         Saving.SetValue("GiftGames", Gift._games);

@@ -100,7 +100,7 @@ public class GiftButton : BonusButton
     {
         EnableRenderers(false);
 
-        yield return new WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(BlinkButton.BLINK_TIME);
         EnableRenderers(true);
 
         iTween.Stop(_giftIcon.gameObject);

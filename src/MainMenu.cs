@@ -55,12 +55,12 @@ public class MainMenu : MonoBehaviour
         MainMenu._tweenAxises = new string[this._roots.Length];
         MainMenu._initialCoords = new float[this._roots.Length];
         MainMenu._targetCoords = new float[this._roots.Length];
-        MainMenu._initialCoords[0] = this._roots[0].position.x;
-        MainMenu._initialCoords[1] = this._roots[1].position.y;
-        MainMenu._targetCoords[0] = this._roots[0].position.x - MonoSingleton<MainCamera>.Instance.WorldSize.x;
-        MainMenu._targetCoords[1] = this._roots[1].position.y - MonoSingleton<MainCamera>.Instance.HalfWorldSize.y;
-        MainMenu._tweenAxises[0] = "x";
-        MainMenu._tweenAxises[1] = "y";
+        MainMenu._initialCoords[(int)MainMenu.ERoot.Logo] = this._roots[(int)MainMenu.ERoot.Logo].position.x;
+        MainMenu._initialCoords[(int)MainMenu.ERoot.Buttons] = this._roots[(int)MainMenu.ERoot.Buttons].position.y;
+        MainMenu._targetCoords[(int)MainMenu.ERoot.Logo] = this._roots[(int)MainMenu.ERoot.Logo].position.x - MonoSingleton<MainCamera>.Instance.WorldSize.x;
+        MainMenu._targetCoords[(int)MainMenu.ERoot.Buttons] = this._roots[(int)MainMenu.ERoot.Buttons].position.y - MonoSingleton<MainCamera>.Instance.HalfWorldSize.y;
+        MainMenu._tweenAxises[(int)MainMenu.ERoot.Logo] = "x";
+        MainMenu._tweenAxises[(int)MainMenu.ERoot.Buttons] = "y";
     }
 
     private void OnPlayUp()
@@ -144,13 +144,13 @@ public class MainMenu : MonoBehaviour
     private void OnClose()
     {
         this.SetRootsActive(false);
-        this._roots[0].position += Vector3.right * MonoSingleton<MainCamera>.Instance.WorldSize.x * 2f;
+        this._roots[(int)MainMenu.ERoot.Logo].position += Vector3.right * MonoSingleton<MainCamera>.Instance.WorldSize.x * 2f;
         MonoSingleton<GUIController>.Instance.OnMainMenuClose();
     }
 
     public void OnConsumeReward(Action action, int value)
     {
-        (this._bigButtons[2] as RewardButton).OnConsumeReward(action, value);
+        (this._bigButtons[(int)MainMenu.EBigButton.Reward] as RewardButton).OnConsumeReward(action, value);
     }
 
     public void ProcessBigButton(bool withAnim)
@@ -171,23 +171,23 @@ public class MainMenu : MonoBehaviour
         MonoSingleton<SoundController>.Instance.Play(SoundController.ESound.BigButton, this._bigButtonSFXDelay);
         if (PlayersMenu.IsUnlockCase)
         {
-            this._bigButtons[1].gameObject.SetActive(true);
+            this._bigButtons[(int)MainMenu.EBigButton.Skin].gameObject.SetActive(true);
             if (withAnim)
             {
-                (this._bigButtons[1] as SkinButton).ScaleButton();
+                (this._bigButtons[(int)MainMenu.EBigButton.Skin] as SkinButton).ScaleButton();
             }
         }
         else
         {
             if (Gift.GiftValue > 0)
             {
-                this._bigButtons[0].gameObject.SetActive(true);
+                this._bigButtons[(int)MainMenu.EBigButton.Gift].gameObject.SetActive(true);
             }
             else
             {
                 if (AdsController.RewardCase())
                 {
-                    this._bigButtons[2].gameObject.SetActive(true);
+                    this._bigButtons[(int)MainMenu.EBigButton.Reward].gameObject.SetActive(true);
                 }
             }
         }

@@ -41,14 +41,14 @@ public class Mushroom : MonoBehaviour
 		if (MonoSingleton<LevelGenerator>.Instance.IsMushroomCase)
 		{
 			Ring previousRing = PreviousRing();
-			position.x = _ring.CachedTransform.position.x - (_ring.CachedTransform.position.x - previousRing.CachedTransform.position.x) * 0.35f;
+			position.x = _ring.CachedTransform.position.x - (_ring.CachedTransform.position.x - previousRing.CachedTransform.position.x) * GeneratorValues.MUSHROOM_COEF_X;
 			if (previousRing.CachedTransform.position.y < 0)
 			{
-				position.y = Random.Range(previousRing.CachedTransform.position.y + 1.33f, _ring.CachedTransform.position.y + 1f);
+				position.y = Random.Range(previousRing.CachedTransform.position.y + GeneratorValues.MUSHROOM_DIST_FROM_PREV_RING_Y, _ring.CachedTransform.position.y + GeneratorValues.MUSHROOM_DIST_FROM_NEXT_RING_Y);
 			}
 			else
 			{
-				position.y = Random.Range(_ring.CachedTransform.position.y - 1f, previousRing.CachedTransform.position.y - 1.33f);
+				position.y = Random.Range(_ring.CachedTransform.position.y - GeneratorValues.MUSHROOM_DIST_FROM_NEXT_RING_Y, previousRing.CachedTransform.position.y - GeneratorValues.MUSHROOM_DIST_FROM_PREV_RING_Y);
 			}
 		}
 		return position;

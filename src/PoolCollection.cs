@@ -5,7 +5,7 @@
 /// </summary>
 public class PoolCollection
 {
-    private static Pool[] _pools = new Pool[4];
+    private static Pool[] _pools = new Pool[(int)LevelGenerator.EElementType.Count];
 
     public static Pool CreatePool(LevelGenerator.EElementType type, Element prefab, int count)
     {

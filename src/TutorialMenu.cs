@@ -35,13 +35,13 @@ public class TutorialMenu : MonoBehaviour
     private void OnMusicUp()
     {
         MonoSingleton<SoundController>.Instance.MuteMusic = !MonoSingleton<SoundController>.Instance.MuteMusic;
-        this._muteButtons[1].UpdateSprite();
+        this._muteButtons[(int)MuteButton.EType.Music].UpdateSprite();
     }
 
     private void OnSoundUp()
     {
         MonoSingleton<SoundController>.Instance.MuteSFX = !MonoSingleton<SoundController>.Instance.MuteSFX;
-        this._muteButtons[0].UpdateSprite();
+        this._muteButtons[(int)MuteButton.EType.SFX].UpdateSprite();
     }
 
     private void OnAdsUp()
