@@ -52,8 +52,8 @@ public class AdsController : MonoSingleton<AdsController>
 
 	private static int InterstitialsGames
 	{
-		get { return Saving.GetValue("AdsInterstitialsGames"); }
-		set { Saving.SetValue("AdsInterstitialsGames", value); }
+		get { return Saving.GetValue(Saving.ADS_INTERSTITIALS_GAMES); }
+		set { Saving.SetValue(Saving.ADS_INTERSTITIALS_GAMES, value); }
 	}
 
 	public static bool InterstitialCase
@@ -63,8 +63,8 @@ public class AdsController : MonoSingleton<AdsController>
 
 	private static int RewardGames
 	{
-		get { return Saving.GetValue("AdsRewardGames"); }
-		set { Saving.SetValue("AdsRewardGames", value); }
+		get { return Saving.GetValue(Saving.ADS_REWARD_GAMES); }
+		set { Saving.SetValue(Saving.ADS_REWARD_GAMES, value); }
 	}
 
 	private void Start()

@@ -15,7 +15,7 @@ public class ColorController : MonoSingleton<ColorController>
 		set
 		{
 			_colorNumber = value;
-			Saving.SetValue("ColorNumber", value);
+			Saving.SetValue(Saving.COLOR_NUMBER, value);
 		}
 	}
 
@@ -23,7 +23,7 @@ public class ColorController : MonoSingleton<ColorController>
 
 	private void Start()
 	{
-		_colorNumber = Saving.GetValue("ColorNumber");
+		_colorNumber = Saving.GetValue(Saving.COLOR_NUMBER);
 		_ringColorNumber = ColorNumber;
 		SetColor(_colors[ColorNumber]);
 	}

@@ -95,8 +95,8 @@ public class GUIController : MonoSingleton<GUIController>
     {
         get
         {
-            return Saving.GetValue("TotalGames") >= GAMES_FOR_RECORD_SHOWING &&
-                   Saving.GetValue("Record") > SCORE_FOR_RECORD_SHOWING;
+            return Saving.GetValue(Saving.TOTAL_GAMES) >= GAMES_FOR_RECORD_SHOWING &&
+                   Saving.GetValue(Saving.RECORD) > SCORE_FOR_RECORD_SHOWING;
         }
     }
         
@@ -105,11 +105,11 @@ public class GUIController : MonoSingleton<GUIController>
         base.Init();
 
         _guiCounters[(int)EGUI.Score].Increase(0);
-        int record = Saving.GetValue("Record");
+        int record = Saving.GetValue(Saving.RECORD);
         _guiCounters[(int)EGUI.Record].Increase(record);
         _menuRecord.SetValue(record, false);
 
-        ((MushroomCounter)_guiCounters[(int)EGUI.Mushroom]).Increase(Saving.GetValue("Mushrooms"), Players.CurrentPrice);
+        ((MushroomCounter)_guiCounters[(int)EGUI.Mushroom]).Increase(Saving.GetValue(Saving.MUSHROOMS), Players.CurrentPrice);
     }
 
     private void Start()
@@ -279,7 +279,7 @@ public class GUIController : MonoSingleton<GUIController>
                     }
 
                     ((MushroomCounter)_guiCounters[(int)type]).Increase(count, Players.CurrentPrice);
-                    Saving.SetValue("Mushrooms", _guiCounters[(int)type].Value);
+                    Saving.SetValue(Saving.MUSHROOMS, _guiCounters[(int)type].Value);
                 }
                 break;
         }
@@ -296,7 +296,7 @@ public class GUIController : MonoSingleton<GUIController>
         {
             _guiCounters[intEGUI].Increase(-_guiCounters[intEGUI].Value);
             _guiCounters[intEGUI].Increase(value);
-            Saving.SetValue("Record", Record);
+            Saving.SetValue(Saving.RECORD, Record);
         }
     }
 

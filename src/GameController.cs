@@ -150,7 +150,7 @@ public class GameController : MonoSingleton<GameController>
         MonoSingleton<MushroomBonus>.Instance.OnStartGameplay();
         AdsController.OnStartGameplay();
         MonoSingleton<Player>.Instance.OnStartGameplay();
-        Saving.SetValue("TotalGames", Saving.GetValue("TotalGames") + 1);
+        Saving.SetValue(Saving.TOTAL_GAMES, Saving.GetValue(Saving.TOTAL_GAMES) + 1);
     }
 
     public void OnGameOver()

@@ -10,18 +10,18 @@ public static class Gift
 
     private const int MAX_GIFT = 30;
 
-    public static int GiftValue = Saving.GetValue("GiftValue");
+    public static int GiftValue = Saving.GetValue(Saving.GIFT_VALUE);
 
-    private static int _games = Saving.GetValue("GiftGames");
+    private static int _games = Saving.GetValue(Saving.GIFT_GAMES);
 
-    private static int _gameovers = Saving.GetValue("GiftGameovers");
+    private static int _gameovers = Saving.GetValue(Saving.GIFT_GAMEOVERS);
 
-    private static int _givenGifts = Saving.GetValue("GivenGifts");
+    private static int _givenGifts = Saving.GetValue(Saving.GIVEN_GIFTS);
 
     public static void OnStartGameplay()
     {
         Gift._games++;
-        Saving.SetValue("GiftGames", Gift._games);
+        Saving.SetValue(Saving.GIFT_GAMES, Gift._games);
     }
 
     public static void OnGameOver()
@@ -35,13 +35,13 @@ public static class Gift
             else
             {
                 Gift._gameovers++;
-                Saving.SetValue("GiftGameovers", Gift._gameovers);
+                Saving.SetValue(Saving.GIFT_GAMEOVERS, Gift._gameovers);
             }
         }
         if (Gift._games >= GAMES_COUNT)
         {
             Gift.GiftValue = Gift.GiveGift();
-            Saving.SetValue("GiftValue", Gift.GiftValue);
+            Saving.SetValue(Saving.GIFT_VALUE, Gift.GiftValue);
         }
     }
 
@@ -50,8 +50,8 @@ public static class Gift
         int result = Mathf.Clamp(MAX_GIFT - STEP_GIFT * Gift._givenGifts, MIN_GIFT, MAX_GIFT);
         Gift._games = 0;
         Gift._givenGifts++;
-        Saving.SetValue("GiftGames", Gift._games);
-        Saving.SetValue("GivenGifts", Gift._givenGifts);
+        Saving.SetValue(Saving.GIFT_GAMES, Gift._games);
+        Saving.SetValue(Saving.GIVEN_GIFTS, Gift._givenGifts);
         return result;
     }
 
@@ -63,8 +63,8 @@ public static class Gift
         }
         Gift._gameovers = 0;
         Gift.GiftValue = 0;
-        MonoSingleton<GUIController>.Instance.OnConsumeGift(byUser, Saving.GetValue("GiftValue"));
-        Saving.SetValue("GiftGameovers", Gift._gameovers);
-        Saving.SetValue("GiftValue", Gift.GiftValue);
+        MonoSingleton<GUIController>.Instance.OnConsumeGift(byUser, Saving.GetValue(Saving.GIFT_VALUE));
+        Saving.SetValue(Saving.GIFT_GAMEOVERS, Gift._gameovers);
+        Saving.SetValue(Saving.GIFT_VALUE, Gift.GiftValue);
     }
 }

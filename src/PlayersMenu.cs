@@ -65,11 +65,11 @@ public class PlayersMenu : Window
     {
         get
         {
-            return Saving.GetValue("OpenPlayers", this._defaultOpen);
+            return Saving.GetValue(Saving.OPEN_PLAYERS, this._defaultOpen);
         }
         private set
         {
-            Saving.SetValue("OpenPlayers", value);
+            Saving.SetValue(Saving.OPEN_PLAYERS, value);
         }
     }
 
@@ -101,11 +101,11 @@ public class PlayersMenu : Window
     {
         get
         {
-            return Saving.GetValue("SkinUnlockCase") != 0;
+            return Saving.GetValue(Saving.SKIN_UNLOCK_CASE) != 0;
         }
         set
         {
-            Saving.SetValue("SkinUnlockCase", (!value) ? 0 : 1);
+            Saving.SetValue(Saving.SKIN_UNLOCK_CASE, (!value) ? 0 : 1);
         }
     }
 
@@ -162,7 +162,7 @@ public class PlayersMenu : Window
     protected override void Start()
     {
         base.Start();
-        int value = Saving.GetValue("CurrentPlayer");
+        int value = Saving.GetValue(Saving.CURRENT_PLAYER);
         MonoSingleton<Player>.Instance.SetSprite(MonoSingleton<PlayerSprites>.Instance.MainSprites(value, false), value, false);
     }
 
@@ -461,10 +461,10 @@ public class PlayersMenu : Window
 
     private void UpdateNewPlayers()
     {
-        if (Saving.GetValue("TotalPlayers") != this.PlayersCount)
+        if (Saving.GetValue(Saving.TOTAL_PLAYERS) != this.PlayersCount)
         {
-            Saving.SetValue("TotalPlayers", this.PlayersCount);
-            Saving.SetValue("NewPlayers", 1);
+            Saving.SetValue(Saving.TOTAL_PLAYERS, this.PlayersCount);
+            Saving.SetValue(Saving.TOOLTIP_NEW_PLAYERS, 1);
         }
     }
 }
