@@ -1,5 +1,4 @@
 using Soomla.Store;
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,9 +14,9 @@ public static class IAPController
 
     public static void Start()
     {
-        StoreEvents.OnSoomlaStoreInitialized += new StoreEvents.Action(IAPController.OnSoomlaStoreInitialized);
+        StoreEvents.OnSoomlaStoreInitialized += IAPController.OnSoomlaStoreInitialized;
         SoomlaStore.Initialize(new StoreAssets());
-        StoreEvents.OnMarketPurchase += new Action<PurchasableVirtualItem, string, Dictionary<string, string>>(IAPController.OnMarketPurchase);
+        StoreEvents.OnMarketPurchase += IAPController.OnMarketPurchase;
     }
 
     private static void OnSoomlaStoreInitialized()

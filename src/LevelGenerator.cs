@@ -63,7 +63,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
             Pool pool = pools[i];
             for (int j = 0; j < pool.Elements.Count; j++)
             {
-                pool.Elements[j].CachedTransform.position = new Vector2(LevelGenerator.GetOffsetX((LevelGenerator.EElementType)i) + (LevelGenerator.GapX((LevelGenerator.EElementType)i) + pool.Elements[0].Size.x) * (float)j, LevelGenerator.GetElementHeight((LevelGenerator.EElementType)i));
+                pool.Elements[j].CachedTransform.position = new Vector2(LevelGenerator.GetOffsetX((LevelGenerator.EElementType)i) + (LevelGenerator.GapX((LevelGenerator.EElementType)i) + pool.Elements[0].Size.x) * j, LevelGenerator.GetElementHeight((LevelGenerator.EElementType)i));
                 pool.Elements[j].CachedTransform.parent = this._elementsRoots[i];
                 pool.Elements[j].OnSpawn();
             }

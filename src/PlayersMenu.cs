@@ -169,13 +169,13 @@ public class PlayersMenu : Window
     private void GeneratePageMrkers()
     {
         this._pageMarkers = new Transform[this._pagesCount];
-        this._startMarkerPagePosition = -((float)this._pagesCount * this._pageMarkerSize / 2f - this._pageMarkerSize * 0.5f);
+        this._startMarkerPagePosition = -(this._pagesCount * this._pageMarkerSize / 2f - this._pageMarkerSize * 0.5f);
         this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition, -6.5f, -1.5f);
         for (int i = 0; i < this._pagesCount; i++)
         {
             Transform transform = UnityEngine.Object.Instantiate<Transform>(this._pageMarker);
             transform.parent = base.transform;
-            transform.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * (float)i, -6.5f, -1f);
+            transform.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * i, -6.5f, -1f);
             transform.gameObject.SetActive(false);
             this._pageMarkers[i] = transform;
         }
@@ -185,7 +185,7 @@ public class PlayersMenu : Window
     {
         PlayerButton[] array = new PlayerButton[this._columnsCount * this._rowsCount * this._pagesCount];
         Vector2 vector = source.GetComponent<SpriteRenderer>().bounds.size;
-        Vector2 vector2 = new Vector2(vector.x * (float)this._columnsCount + this._gap.x * (float)(this._columnsCount - 1), vector.y * (float)this._rowsCount + this._gap.y * (float)(this._rowsCount - 1));
+        Vector2 vector2 = new Vector2(vector.x * this._columnsCount + this._gap.x * (this._columnsCount - 1), vector.y * this._rowsCount + this._gap.y * (this._rowsCount - 1));
         Vector2 worldSize = MonoSingleton<MainCamera>.Instance.WorldSize;
         for (int i = 0; i < this._pagesCount; i++)
         {
@@ -193,7 +193,7 @@ public class PlayersMenu : Window
             {
                 for (int k = 0; k < this._rowsCount; k++)
                 {
-                    Vector2 vector3 = new Vector2(worldSize.x * (float)i + (vector.x + this._gap.x) * (float)j, -(vector.y + this._gap.y) * (float)k);
+                    Vector2 vector3 = new Vector2(worldSize.x * i + (vector.x + this._gap.x) * j, -(vector.y + this._gap.y) * k);
                     vector3 = new Vector2(vector3.x - vector2.x / 2f + vector.x / 2f, vector3.y + vector2.y / 2f - vector.y / 2f);
                     int num = k * this._columnsCount + j + i * (this._columnsCount * this._rowsCount);
                     PlayerButton playerButton = null;
@@ -294,9 +294,9 @@ public class PlayersMenu : Window
         if (this._pagesCount > 1)
         {
             this._startPage = Player.Number / (this._columnsCount * this._rowsCount);
-            this._buttonsRoot.localPosition = new Vector3(-11.5f * (float)this._startPage, 1.3f, 0f);
+            this._buttonsRoot.localPosition = new Vector3(-11.5f * this._startPage, 1.3f, 0f);
             this._currentPage = this._startPage;
-            this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * (float)this._startPage, -6.5f, -1.5f);
+            this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * this._startPage, -6.5f, -1.5f);
         }
         PlayerButton[] playersButtons = this._playersButtons;
         for (int j = 0; j < playersButtons.Length; j++)
@@ -324,7 +324,7 @@ public class PlayersMenu : Window
             "to",
             PlayersMenu._scaleTo,
             "time",
-            this._animSettings.totalTime / (float)this._rowsCount,
+            this._animSettings.totalTime / this._rowsCount,
             "onupdate",
             "OnValueTo",
             "onupdatetarget",
@@ -387,13 +387,13 @@ public class PlayersMenu : Window
             return;
         }
         this.pagesInMove = true;
-        this.SwitchPageMarker((float)currentPage, (float)this._currentPage);
+        this.SwitchPageMarker(currentPage, this._currentPage);
         iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
         {
             "from",
-            (float)currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
+            currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
             "to",
-            (float)this._currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
+            this._currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
             "time",
             this._animPageSettings.totalTime,
             "onupdate",

@@ -28,7 +28,7 @@ public class Pool
 
     private Element InstantiateElement()
     {
-        Element newElement = Object.Instantiate(_elementPrefab) as Element;
+        Element newElement = Object.Instantiate(_elementPrefab);
         Elements.Add(newElement);
         return newElement;
     }

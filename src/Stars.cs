@@ -53,10 +53,10 @@ public class Stars : MonoSingleton<Stars>
     private Vector2[] Arrange(Transform[] stars)
     {
         Vector2[] array = new Vector2[stars.Length];
-        float num = 360f / (float)stars.Length;
+        float num = 360f / stars.Length;
         for (int i = 0; i < stars.Length; i++)
         {
-            stars[i].rotation = Quaternion.Euler(Vector3.forward * UnityEngine.Random.Range(num - this._animSettings.angleOffset, num + this._animSettings.angleOffset) * (float)i);
+            stars[i].rotation = Quaternion.Euler(Vector3.forward * UnityEngine.Random.Range(num - this._animSettings.angleOffset, num + this._animSettings.angleOffset) * i);
             array[i] = stars[i].up * UnityEngine.Random.Range(this._animSettings.initialDist - this._animSettings.distOffset, this._animSettings.initialDist + this._animSettings.distOffset);
         }
         return array;

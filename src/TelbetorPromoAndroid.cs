@@ -15,8 +15,8 @@ public class TelbetorPromoAndroid : MonoBehaviour
         }
         TelbetorPromoAndroid.showCount++;
         TelbetorPromoAndroid._promotion = new Promotion();
-        TelbetorPromoAndroid._promotion.PromotionLoaded += new PromotionDelegate(TelbetorPromoAndroid.OnPromotionLoaded);
-        TelbetorPromoAndroid._promotion.PromotionFailedToLoad += new PromotionCodeDelegate(TelbetorPromoAndroid.OnPromotionFailedToLoad);
+        TelbetorPromoAndroid._promotion.PromotionLoaded += TelbetorPromoAndroid.OnPromotionLoaded;
+        TelbetorPromoAndroid._promotion.PromotionFailedToLoad += TelbetorPromoAndroid.OnPromotionFailedToLoad;
         TelbetorPromoAndroid._promotion.LoadCampaign("http://promo.example/iphone/pushnotification/interstitiel_android.php?app=hophophop");
     }
 
@@ -33,8 +33,8 @@ public class TelbetorPromoAndroid : MonoBehaviour
         }
         if (TelbetorPromoAndroid._promotion != null)
         {
-            TelbetorPromoAndroid._promotion.PromotionLoaded -= new PromotionDelegate(TelbetorPromoAndroid.OnPromotionLoaded);
-            TelbetorPromoAndroid._promotion.PromotionFailedToLoad -= new PromotionCodeDelegate(TelbetorPromoAndroid.OnPromotionFailedToLoad);
+            TelbetorPromoAndroid._promotion.PromotionLoaded -= TelbetorPromoAndroid.OnPromotionLoaded;
+            TelbetorPromoAndroid._promotion.PromotionFailedToLoad -= TelbetorPromoAndroid.OnPromotionFailedToLoad;
         }
         TelbetorPromoAndroid._promotion = null;
     }
@@ -44,8 +44,8 @@ public class TelbetorPromoAndroid : MonoBehaviour
         TelbetorPromoAndroid.ShowPromotionMessage("OnPromotionFailedToLoad", true);
         if (TelbetorPromoAndroid._promotion != null)
         {
-            TelbetorPromoAndroid._promotion.PromotionLoaded -= new PromotionDelegate(TelbetorPromoAndroid.OnPromotionLoaded);
-            TelbetorPromoAndroid._promotion.PromotionFailedToLoad -= new PromotionCodeDelegate(TelbetorPromoAndroid.OnPromotionFailedToLoad);
+            TelbetorPromoAndroid._promotion.PromotionLoaded -= TelbetorPromoAndroid.OnPromotionLoaded;
+            TelbetorPromoAndroid._promotion.PromotionFailedToLoad -= TelbetorPromoAndroid.OnPromotionFailedToLoad;
         }
         TelbetorPromoAndroid._promotion = null;
     }
