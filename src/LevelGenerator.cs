@@ -57,8 +57,8 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
     public void SetInitialPositions(bool gameover)
     {
         Pool[] pools = PoolCollection.GetPools();
-        int num = (!gameover) ? pools.Length : 1;
-        for (int i = 0; i < num; i++)
+        int poolsCount = (!gameover) ? pools.Length : 1;
+        for (int i = 0; i < poolsCount; i++)
         {
             Pool pool = pools[i];
             for (int j = 0; j < pool.Elements.Count; j++)
@@ -113,13 +113,13 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
             Floor floor = (Floor)PoolCollection.GetPool(LevelGenerator.EElementType.Floor).Elements[0];
             if (LevelGenerator._lastRingY < 0f)
             {
-                float num = floor.GetTeethY(Floor.EPart.Top) - GeneratorValues.RING_DIST_TO_UPPER_EDGE_Y;
-                result = UnityEngine.Random.Range(LevelGenerator._lastRingY + GeneratorValues.RING_MIN_GAP_Y, num);
+                float maxY = floor.GetTeethY(Floor.EPart.Top) - GeneratorValues.RING_DIST_TO_UPPER_EDGE_Y;
+                result = UnityEngine.Random.Range(LevelGenerator._lastRingY + GeneratorValues.RING_MIN_GAP_Y, maxY);
             }
             else
             {
-                float num2 = floor.GetTeethY(Floor.EPart.Bottom) + GeneratorValues.RING_DIST_TO_LOWER_EDGE_Y;
-                result = UnityEngine.Random.Range(num2, LevelGenerator._lastRingY - GeneratorValues.RING_MIN_GAP_Y);
+                float minY = floor.GetTeethY(Floor.EPart.Bottom) + GeneratorValues.RING_DIST_TO_LOWER_EDGE_Y;
+                result = UnityEngine.Random.Range(minY, LevelGenerator._lastRingY - GeneratorValues.RING_MIN_GAP_Y);
             }
             LevelGenerator._lastRingY = result;
         }

@@ -155,14 +155,12 @@ public class MainMenu : MonoBehaviour
 
     public void ProcessBigButton(bool withAnim)
     {
-        bool flag = !MonoSingleton<GUIController>.Instance.Players.AllOpen && (PlayersMenu.IsUnlockCase || AdsController.RewardCase() || Gift.GiftValue > 0);
-        PlayButton.EMode currentMode = (!flag) ? PlayButton.EMode.Default : PlayButton.EMode.Special;
+        bool hasBonus = !MonoSingleton<GUIController>.Instance.Players.AllOpen && (PlayersMenu.IsUnlockCase || AdsController.RewardCase() || Gift.GiftValue > 0);
+        PlayButton.EMode currentMode = (!hasBonus) ? PlayButton.EMode.Default : PlayButton.EMode.Special;
         this._playButton.SetMode(currentMode);
-        MonoBehaviour[] bigButtons = this._bigButtons;
-        for (int i = 0; i < bigButtons.Length; i++)
+        foreach (MonoBehaviour bigButton in this._bigButtons)
         {
-            MonoBehaviour monoBehaviour = bigButtons[i];
-            monoBehaviour.gameObject.SetActive(false);
+            bigButton.gameObject.SetActive(false);
         }
         if (currentMode != PlayButton.EMode.Special)
         {
@@ -212,11 +210,9 @@ public class MainMenu : MonoBehaviour
 
     private void SetRootsActive(bool state)
     {
-        Transform[] roots = this._roots;
-        for (int i = 0; i < roots.Length; i++)
+        foreach (Transform root in this._roots)
         {
-            Transform transform = roots[i];
-            transform.gameObject.SetActive(state);
+            root.gameObject.SetActive(state);
         }
     }
 

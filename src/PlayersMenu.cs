@@ -144,11 +144,9 @@ public class PlayersMenu : Window
             UnityEngine.Object.Destroy(this._currentPageMarker.gameObject);
         }
         UnityEngine.Object.Destroy(this._pageMarker.gameObject);
-        int[] facebookNumber = this._facebookNumber;
-        for (int i = 0; i < facebookNumber.Length; i++)
+        foreach (int facebookNumber in this._facebookNumber)
         {
-            int num = facebookNumber[i];
-            if (this.OpenPlayers == num)
+            if (this.OpenPlayers == facebookNumber)
             {
                 this.OpenPlayers++;
             }
@@ -173,19 +171,19 @@ public class PlayersMenu : Window
         this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition, -6.5f, -1.5f);
         for (int i = 0; i < this._pagesCount; i++)
         {
-            Transform transform = UnityEngine.Object.Instantiate<Transform>(this._pageMarker);
-            transform.parent = base.transform;
-            transform.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * i, -6.5f, -1f);
-            transform.gameObject.SetActive(false);
-            this._pageMarkers[i] = transform;
+            Transform pageMarker = UnityEngine.Object.Instantiate<Transform>(this._pageMarker);
+            pageMarker.parent = base.transform;
+            pageMarker.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * i, -6.5f, -1f);
+            pageMarker.gameObject.SetActive(false);
+            this._pageMarkers[i] = pageMarker;
         }
     }
 
     private PlayerButton[] CreateButtons(PlayerButton source)
     {
-        PlayerButton[] array = new PlayerButton[this._columnsCount * this._rowsCount * this._pagesCount];
-        Vector2 vector = source.GetComponent<SpriteRenderer>().bounds.size;
-        Vector2 vector2 = new Vector2(vector.x * this._columnsCount + this._gap.x * (this._columnsCount - 1), vector.y * this._rowsCount + this._gap.y * (this._rowsCount - 1));
+        PlayerButton[] buttons = new PlayerButton[this._columnsCount * this._rowsCount * this._pagesCount];
+        Vector2 buttonSize = source.GetComponent<SpriteRenderer>().bounds.size;
+        Vector2 pageSize = new Vector2(buttonSize.x * this._columnsCount + this._gap.x * (this._columnsCount - 1), buttonSize.y * this._rowsCount + this._gap.y * (this._rowsCount - 1));
         Vector2 worldSize = MonoSingleton<MainCamera>.Instance.WorldSize;
         for (int i = 0; i < this._pagesCount; i++)
         {
@@ -193,34 +191,34 @@ public class PlayersMenu : Window
             {
                 for (int k = 0; k < this._rowsCount; k++)
                 {
-                    Vector2 vector3 = new Vector2(worldSize.x * i + (vector.x + this._gap.x) * j, -(vector.y + this._gap.y) * k);
-                    vector3 = new Vector2(vector3.x - vector2.x / 2f + vector.x / 2f, vector3.y + vector2.y / 2f - vector.y / 2f);
-                    int num = k * this._columnsCount + j + i * (this._columnsCount * this._rowsCount);
+                    Vector2 position = new Vector2(worldSize.x * i + (buttonSize.x + this._gap.x) * j, -(buttonSize.y + this._gap.y) * k);
+                    position = new Vector2(position.x - pageSize.x / 2f + buttonSize.x / 2f, position.y + pageSize.y / 2f - buttonSize.y / 2f);
+                    int number = k * this._columnsCount + j + i * (this._columnsCount * this._rowsCount);
                     PlayerButton playerButton = null;
-                    bool flag = false;
+                    bool isFacebook = false;
                     for (int l = 0; l < this._facebookNumber.Length; l++)
                     {
-                        if (num == this._facebookNumber[l])
+                        if (number == this._facebookNumber[l])
                         {
                             this._facebookButton.openURL = this._facebookURL[l];
                             this._facebookButton.transform.GetChild(0).GetComponent<SpriteFlicker>().SetSprite(1, this._facebookIcon[l]);
-                            playerButton = this.AddButton(this._facebookButton, vector3);
-                            playerButton.Number = num;
+                            playerButton = this.AddButton(this._facebookButton, position);
+                            playerButton.Number = number;
                             playerButton.ProcessUnlock();
-                            flag = true;
+                            isFacebook = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!isFacebook)
                     {
-                        playerButton = this.AddButton(source, vector3);
-                        playerButton.Number = num;
+                        playerButton = this.AddButton(source, position);
+                        playerButton.Number = number;
                     }
-                    array[playerButton.Number] = playerButton;
+                    buttons[playerButton.Number] = playerButton;
                 }
             }
         }
-        return array;
+        return buttons;
     }
 
     private PlayerButton AddButton(PlayerButton source, Vector2 pos)
@@ -234,11 +232,9 @@ public class PlayersMenu : Window
     public void UnlockPlayer(bool byUser, int index)
     {
         bool isFacebook = false;
-        int[] facebookNumber = this._facebookNumber;
-        for (int i = 0; i < facebookNumber.Length; i++)
+        foreach (int facebookNumber in this._facebookNumber)
         {
-            int num = facebookNumber[i];
-            if (index == num)
+            if (index == facebookNumber)
             {
                 isFacebook = true;
                 break;
@@ -261,11 +257,9 @@ public class PlayersMenu : Window
         MonoSingleton<Player>.Instance.SetSprite(MonoSingleton<PlayerSprites>.Instance.MainSprites(index, false), index, true);
         PlayersMenu.IsUnlockCase = false;
         this.OpenPlayers++;
-        int[] facebookNumber2 = this._facebookNumber;
-        for (int j = 0; j < facebookNumber2.Length; j++)
+        foreach (int facebookNumber in this._facebookNumber)
         {
-            int num2 = facebookNumber2[j];
-            if (this.OpenPlayers == num2)
+            if (this.OpenPlayers == facebookNumber)
             {
                 this.OpenPlayers++;
                 return;
@@ -278,11 +272,9 @@ public class PlayersMenu : Window
         base.SetVisible(state);
         if (this._pagesCount > 1)
         {
-            Transform[] pageMarkers = this._pageMarkers;
-            for (int i = 0; i < pageMarkers.Length; i++)
+            foreach (Transform pageMarker in this._pageMarkers)
             {
-                Transform transform = pageMarkers[i];
-                transform.gameObject.SetActive(state);
+                pageMarker.gameObject.SetActive(state);
             }
             this._currentPageMarker.gameObject.SetActive(state);
         }
@@ -298,10 +290,8 @@ public class PlayersMenu : Window
             this._currentPage = this._startPage;
             this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * this._startPage, -6.5f, -1.5f);
         }
-        PlayerButton[] playersButtons = this._playersButtons;
-        for (int j = 0; j < playersButtons.Length; j++)
+        foreach (PlayerButton playerButton in this._playersButtons)
         {
-            PlayerButton playerButton = playersButtons[j];
             playerButton.CachedTransform.localScale = Vector2.zero;
         }
         iTween.Stop(base.gameObject);
@@ -346,15 +336,13 @@ public class PlayersMenu : Window
         {
             for (int j = 0; j < this._columnsCount; j++)
             {
-                int num = i * this._columnsCount * this._rowsCount + j + this._columnsCount * PlayersMenu._valueToCounter;
-                this._playersButtons[num].CachedTransform.localScale = Vector2.one * value;
-                int[] facebookNumber = this._facebookNumber;
-                for (int k = 0; k < facebookNumber.Length; k++)
+                int number = i * this._columnsCount * this._rowsCount + j + this._columnsCount * PlayersMenu._valueToCounter;
+                this._playersButtons[number].CachedTransform.localScale = Vector2.one * value;
+                foreach (int facebookNumber in this._facebookNumber)
                 {
-                    int num2 = facebookNumber[k];
-                    if (num == num2 && !this._playersButtons[num].Unlocked)
+                    if (number == facebookNumber && !this._playersButtons[number].Unlocked)
                     {
-                        this._playersButtons[num].CachedTransform.localScale *= PlayersMenu.FacebookScaleMultiplier;
+                        this._playersButtons[number].CachedTransform.localScale *= PlayersMenu.FacebookScaleMultiplier;
                         break;
                     }
                 }
@@ -374,7 +362,7 @@ public class PlayersMenu : Window
 
     public void SwitchPage(int direction)
     {
-        int currentPage = this._currentPage;
+        int previousPage = this._currentPage;
         this._currentPage += direction;
         if (this._currentPage < 0)
         {
@@ -387,11 +375,11 @@ public class PlayersMenu : Window
             return;
         }
         this.pagesInMove = true;
-        this.SwitchPageMarker(currentPage, this._currentPage);
+        this.SwitchPageMarker(previousPage, this._currentPage);
         iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
         {
             "from",
-            currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
+            previousPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
             "to",
             this._currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
             "time",

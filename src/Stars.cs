@@ -45,30 +45,30 @@ public class Stars : MonoSingleton<Stars>
 
     private Transform CreateStar()
     {
-        Transform transform = UnityEngine.Object.Instantiate<Transform>(this._starPrefab);
-        transform.parent = base.transform;
-        return transform;
+        Transform star = UnityEngine.Object.Instantiate<Transform>(this._starPrefab);
+        star.parent = base.transform;
+        return star;
     }
 
     private Vector2[] Arrange(Transform[] stars)
     {
-        Vector2[] array = new Vector2[stars.Length];
-        float num = 360f / stars.Length;
+        Vector2[] positions = new Vector2[stars.Length];
+        float angleStep = 360f / stars.Length;
         for (int i = 0; i < stars.Length; i++)
         {
-            stars[i].rotation = Quaternion.Euler(Vector3.forward * UnityEngine.Random.Range(num - this._animSettings.angleOffset, num + this._animSettings.angleOffset) * i);
-            array[i] = stars[i].up * UnityEngine.Random.Range(this._animSettings.initialDist - this._animSettings.distOffset, this._animSettings.initialDist + this._animSettings.distOffset);
+            stars[i].rotation = Quaternion.Euler(Vector3.forward * UnityEngine.Random.Range(angleStep - this._animSettings.angleOffset, angleStep + this._animSettings.angleOffset) * i);
+            positions[i] = stars[i].up * UnityEngine.Random.Range(this._animSettings.initialDist - this._animSettings.distOffset, this._animSettings.initialDist + this._animSettings.distOffset);
         }
-        return array;
+        return positions;
     }
 
     private void Reset()
     {
         iTween.Stop(base.gameObject);
-        Vector2[] array = this.Arrange(this._stars);
+        Vector2[] positions = this.Arrange(this._stars);
         for (int i = 0; i < this._stars.Length; i++)
         {
-            this._stars[i].localPosition = array[i];
+            this._stars[i].localPosition = positions[i];
             this._starsRenderers[i].color = new Color(this._starsRenderers[i].color.r, this._starsRenderers[i].color.g, this._starsRenderers[i].color.b, this._initialAlpha);
         }
     }

@@ -61,9 +61,9 @@ public class TutorialMenu : MonoBehaviour
 
     public void Open()
     {
-        foreach (Transform transform in this._cachedTransform)
+        foreach (Transform child in this._cachedTransform)
         {
-            transform.gameObject.SetActive(true);
+            child.gameObject.SetActive(true);
         }
         this.MoveTo(TutorialMenu._initialY);
     }
@@ -92,11 +92,9 @@ public class TutorialMenu : MonoBehaviour
 
     public void SetPurchaseButtons(bool state)
     {
-        GameObject[] purchaseButtons = this._purchaseButtons;
-        for (int i = 0; i < purchaseButtons.Length; i++)
+        foreach (GameObject purchaseButton in this._purchaseButtons)
         {
-            GameObject gameObject = purchaseButtons[i];
-            gameObject.SetActive(state);
+            purchaseButton.SetActive(state);
         }
     }
 }

@@ -11,8 +11,7 @@ namespace Telbetor.Internal
             {
                 using (var jc = new AndroidJavaClass(className))
                 {
-                    var androidObject = jc.GetStatic<AndroidJavaObject>(methodName);
-                    return androidObject;
+                    return jc.GetStatic<AndroidJavaObject>(methodName);
                 }
             });
         }
@@ -21,8 +20,7 @@ namespace Telbetor.Internal
         {
             return CatchExceptions(() =>
             {
-                var androidObject = new AndroidJavaObject(className, args);
-                return androidObject;
+                return new AndroidJavaObject(className, args);
             });
         }
 
@@ -30,8 +28,7 @@ namespace Telbetor.Internal
         {
             return CatchExceptions(() =>
             {
-                var result = obj.Call<TReturn>(methodName, args);
-                return result;
+                return obj.Call<TReturn>(methodName, args);
             });
         }
 

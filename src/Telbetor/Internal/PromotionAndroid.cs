@@ -23,14 +23,12 @@ namespace Telbetor.Internal
 
         bool IPromotion.HasPromotion()
         {
-            var res = _androidPromotionObject.CallMethod<bool>("hasPromotion");
-            return res;
+            return _androidPromotionObject.CallMethod<bool>("hasPromotion");
         }
 
         bool IPromotion.IsLoaded()
         {
-            var res = _androidPromotionObject.CallMethod<bool>("isLoaded");
-            return res;
+            return _androidPromotionObject.CallMethod<bool>("isLoaded");
         }
 
         void IPromotion.LoadCampaign(string url)
