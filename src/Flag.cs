@@ -26,7 +26,7 @@ public class Flag : MonoBehaviour
     /// Начальная позиция по оси X
     private static float _initialPositionX;
 
-    #region Singleton methods
+    #region MonoBehaviourMethods
 
     private void Awake()
     {

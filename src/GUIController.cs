@@ -114,7 +114,7 @@ public class GUIController : MonoSingleton<GUIController>
 
     private void Start()
     {
-        SetCountersVisble(true);
+        SetCountersVisible(true);
     }
 
     /// <summary>
@@ -125,7 +125,7 @@ public class GUIController : MonoSingleton<GUIController>
         State = EState.Main;
 
         ((MushroomCounter)_guiCounters[(int)EGUI.Mushroom]).OnMainOpen();
-        SetCountersVisble(true);
+        SetCountersVisible(true);
 
         MonoSingleton<Player>.Instance.SetVisible(true);
         Main.Open();
@@ -156,7 +156,7 @@ public class GUIController : MonoSingleton<GUIController>
             case EState.Players:
             case EState.Info:
             case EState.DebugSettings:
-                SetCountersVisble(false);
+                SetCountersVisible(false);
                 MonoSingleton<Player>.Instance.SetVisible(false);
 
                 ((Window)_menus[(int)State]).Open();
@@ -223,7 +223,7 @@ public class GUIController : MonoSingleton<GUIController>
     }
 
     /// Задать отображение элементов внутренними состояниями вида/логики
-    private void SetCountersVisble(bool state)
+    private void SetCountersVisible(bool state)
     {
         _guiCounters[(int)EGUI.Score].SetVisible(state);
 

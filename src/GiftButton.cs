@@ -42,7 +42,7 @@ public class GiftButton : BonusButton
     /// Initial scale of gift icon
     private Vector3 _giftScale;
 
-    #region Singleton methods
+    #region MonoBehaviourMethods
 
     private void Awake()
     {

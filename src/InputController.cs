@@ -27,7 +27,7 @@ public class InputController : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(InputController.LEFT_MOUSE_BUTTON))
             {
-                this.IsOverlapping(InputController.ETrigger.Down);
+                this.SendTrigger(InputController.ETrigger.Down);
             }
         }
         else if (GUIController.State == GUIController.EState.Players)
@@ -75,12 +75,12 @@ public class InputController : MonoBehaviour
             }
             if (Input.GetMouseButtonUp(LEFT_MOUSE_BUTTON) && !this.pm.pagesInMove)
             {
-                this.IsOverlapping(InputController.ETrigger.Up);
+                this.SendTrigger(InputController.ETrigger.Up);
             }
         }
     }
 
-    private void IsOverlapping(InputController.ETrigger type)
+    private void SendTrigger(InputController.ETrigger type)
     {
         Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Collider2D collider2D = Physics2D.OverlapPoint(point, UI_LAYER_MASK);

@@ -137,7 +137,7 @@ public class PlayersMenu : Window
         UnityEngine.Object.Destroy(this._facebookButton.gameObject);
         if (this._pagesCount > 1)
         {
-            this.GeneratePageMrkers();
+            this.GeneratePageMarkers();
         }
         else
         {
@@ -164,7 +164,7 @@ public class PlayersMenu : Window
         MonoSingleton<Player>.Instance.SetSprite(MonoSingleton<PlayerSprites>.Instance.MainSprites(value, false), value, false);
     }
 
-    private void GeneratePageMrkers()
+    private void GeneratePageMarkers()
     {
         this._pageMarkers = new Transform[this._pagesCount];
         this._startMarkerPagePosition = -(this._pagesCount * this._pageMarkerSize / 2f - this._pageMarkerSize * 0.5f);

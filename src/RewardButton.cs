@@ -51,7 +51,7 @@ public class RewardButton : BonusButton
     /// Initial position of video icon
     private Vector3 _videoInitialPosition;
 
-    #region Singleton methods
+    #region MonoBehaviourMethods
 
     private void Awake()
     {

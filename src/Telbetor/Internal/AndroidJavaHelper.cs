@@ -5,13 +5,13 @@ namespace Telbetor.Internal
 {
     internal static class AndroidJavaHelper
     {
-        public static AndroidJavaObject GetStaticField(string className, string methodName)
+        public static AndroidJavaObject GetStaticField(string className, string fieldName)
         {
             return CatchExceptions(() =>
             {
                 using (var jc = new AndroidJavaClass(className))
                 {
-                    return jc.GetStatic<AndroidJavaObject>(methodName);
+                    return jc.GetStatic<AndroidJavaObject>(fieldName);
                 }
             });
         }
