@@ -13,7 +13,7 @@ public class FacebookPlayerButton : PlayerButton
 
     public override void ProcessUnlock()
     {
-        Unlocked = Saving.GetValue("SkinUnlockFacebook" + Number) == 1 ? true : false;
+        Unlocked = Saving.GetValue("SkinUnlockFacebook" + Number) == 1;
 
         if (Unlocked)
         {

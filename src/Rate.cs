@@ -67,7 +67,7 @@ public static class Rate
   
     	// Each popup gets its own subscription, which routes the Android result to the matching
     	// button index.
-    	popup.ActionComplete += onRatePopUpClose;;
+    	popup.ActionComplete += onRatePopUpClose;
 	}
 
 	private static void onRatePopUpClose(AndroidDialogResult result) {

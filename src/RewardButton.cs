@@ -116,7 +116,7 @@ public class RewardButton : BonusButton
 
         iTween.Stop(_videoIcon.gameObject);
         _flicker.Stop();
-        _videoIcon.localPosition = new Vector2(0, _videoIcon.localPosition.y); ;
+        _videoIcon.localPosition = new Vector2(0, _videoIcon.localPosition.y);
         _mushroom.SetActive(false);
 
         yield return new WaitForSeconds(_hitSettings.delayToHit);

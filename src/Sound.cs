@@ -102,8 +102,8 @@ public class SoundController : MonoSingleton<SoundController>
         _initialMusicVolume = _musicSource.volume;
 
         // A stored 1 means muted; a missing key reads 0, so sound starts unmuted.
-        _muteSFX = Saving.GetValue(Saving.MUTE_SFX) == 1 ? true : false;
-        _muteMusic = Saving.GetValue(Saving.MUTE_MUSIC) == 1 ? true : false;
+        _muteSFX = Saving.GetValue(Saving.MUTE_SFX) == 1;
+        _muteMusic = Saving.GetValue(Saving.MUTE_MUSIC) == 1;
 
         UpdateMusicVolume(_muteMusic);
     }
